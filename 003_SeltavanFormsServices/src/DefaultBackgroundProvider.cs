@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace Seltavan.Forms.Services
+{
+    /// <summary>
+    /// Each call opens four new resource streams; the caller owns and must dispose them.
+    /// </summary>
+    public class DefaultBackgroundProvider : IDefaultBackgroundProvider
+    {
+        public IEnumerable<PlayerBackground> GetDefaultBackgrounds()
+        {
+            var assembly = typeof(DefaultBackgroundProvider).GetTypeInfo().Assembly;
+
+            // Resource names are the default namespace plus folder and file name; a wrong name
+            // gives a null Image rather than an exception.
+            var i1 = assembly.GetManifestResourceStream("Seltavan.Forms.Services.Images.bg.jpg");
+            var i2 = assembly.GetManifestResourceStream("Seltavan.Forms.Services.Images.bg2.jpg");
+            var i3 = assembly.GetManifestResourceStream("Seltavan.Forms.Services.Images.bg3.jpg");
+            var i4 = assembly.GetManifestResourceStream("Seltavan.Forms.Services.Images.bg4.jpg");
+
+            return new List<PlayerBackground>
+            {
+                new PlayerBackground { Image = i1 },
+                new PlayerBackground { Image = i2 },
+                new PlayerBackground { Image = i3 },
+                new PlayerBackground { Image = i4 }
+            };
+        }
+    }
+}
