@@ -1,0 +1,9 @@
+namespace Seltavan.Midi
+{
+    public interface IMidiFile
+    {
+        MidiEventCollection Events { get; }
+
+        int DeltaTicksPerQuarterNote { get; }
+    }
+}
