@@ -9,7 +9,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Seltavan.Forms.UI
 {
-    [XamlFilePath("App.xaml")]
     public partial class App : Prism.Autofac.PrismApplication
     {
         /// <summary>

@@ -32,7 +32,7 @@ namespace Seltavan.Tests
         static string FindRoot()
         {
             var dir = AppContext.BaseDirectory;
-            while (!File.Exists(Path.Combine(dir, "Seltavan.sln"))) dir = Path.GetDirectoryName(dir);
+            while (!File.Exists(Path.Combine(dir, "Seltavan.slnx"))) dir = Path.GetDirectoryName(dir);
             return dir;
         }
     }

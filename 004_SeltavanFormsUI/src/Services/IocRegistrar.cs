@@ -1,6 +1,5 @@
 using Seltavan.Business;
 using Seltavan.Forms.Services;
-using Seltavan.Forms.UI.Views;
 using Seltavan.Forms.ViewModel;
 using Seltavan.Forms.ViewModel.AppAnalytics;
 using Seltavan.Forms.ViewModel.Factory;
