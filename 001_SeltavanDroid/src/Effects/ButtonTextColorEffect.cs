@@ -3,6 +3,9 @@ using Android.Widget;
 using Seltavan.Forms.UI.Effects;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ResolutionGroupName("Seltavan")]
+[assembly: Xamarin.Forms.ExportEffect(typeof(Seltavan.Droid.Effects.ButtonTextColorEffect), nameof(Seltavan.Droid.Effects.ButtonTextColorEffect))]
+
 namespace Seltavan.Droid.Effects
 {
     public class ButtonTextColorEffect : PlatformEffect

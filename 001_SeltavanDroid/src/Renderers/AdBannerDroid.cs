@@ -5,6 +5,8 @@ using Android.Gms.Ads;
 using Seltavan.Forms.UI.CustomControls;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(AdBanner), typeof(Seltavan.Droid.Renderers.AdBannerDroid))]
+
 namespace Seltavan.Droid.Renderers
 {
     public class AdBannerDroid : ViewRenderer<AdBanner, AdView>
@@ -17,12 +19,12 @@ namespace Seltavan.Droid.Renderers
         {
             _bannerSizes = new Dictionary<AdBanner.BannerSizes, AdSize>
             {
-                {AdBanner.BannerSizes.Banner, AdSize.Banner},
+                {AdBanner.BannerSizes.StandardBanner, AdSize.Banner},
                 {AdBanner.BannerSizes.LargeBanner, AdSize.LargeBanner},
                 {AdBanner.BannerSizes.MediumRectangle, AdSize.MediumRectangle},
                 {AdBanner.BannerSizes.FullBanner, AdSize.FullBanner},
-                {AdBanner.BannerSizes.Leaderboard, AdSize.Leaderboard},
-                {AdBanner.BannerSizes.SmartBanner, AdSize.SmartBanner}
+                {AdBanner.BannerSizes.LeaderBoard, AdSize.Leaderboard},
+                {AdBanner.BannerSizes.SmartBannerPortrait, AdSize.SmartBanner}
             };
 
             _context = context;
