@@ -20,7 +20,6 @@ namespace Xamarin.Forms
         public static void Init(Context activity, Bundle bundle)
         {
             Device.PlatformServices = new Platform.Android.PlatformServices();
-            Device.SetIdiom(TargetIdiom.Phone);
             Color.SetAccent(Color.FromHex("#FF33B5E5"));
             DependencyService.Register<ISystemResourcesProvider, Platform.Android.SystemResourcesProvider>();
             Registrar.RegisterAll(new[] { typeof(ExportRendererAttribute) });

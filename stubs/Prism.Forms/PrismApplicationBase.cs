@@ -22,12 +22,9 @@ namespace Prism
             platformInitializer?.RegisterTypes(container);
             RegisterTypes(container);
             container.FinalizeExtension();
-            Container = container;
             NavigationService = (INavigationService)container.Resolve(typeof(INavigationService));
             OnInitialized();
         }
-
-        public IContainerProvider Container { get; }
 
         protected INavigationService NavigationService { get; }
 
