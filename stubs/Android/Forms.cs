@@ -262,6 +262,8 @@ namespace Xamarin.Forms.Platform.Android
             }
         }
 
+        // The members below are asked for by the interface; no page of the app reaches them (there is no
+        // layout pass, no platform colour by name and no image from a URI).
         public Color GetNamedColor(string name) => Color.Default;
 
         public void StartTimer(TimeSpan interval, Func<bool> callback) =>
