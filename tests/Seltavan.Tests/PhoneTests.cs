@@ -171,12 +171,20 @@ namespace Seltavan.Tests
             Eventually(() => Phone.Page is PlayerSettingsPage);
             var images = On<ImageButton>();
             Assert.Equal(5, images.Count);
-            Phone.Tap(images[1]);
-
-            Eventually(() => Phone.Page is PlayerPage);
             var bg2 = new DefaultBackgroundProvider().GetDefaultBackgrounds().ElementAt(1).Image;
             var chosen = new MemoryStream();
             bg2.CopyTo(chosen);
+            // Drawn again, an image loads again.
+            for (var load = 0; load < 2; load++)
+                using (var shown = ((StreamImageSource)images[1].Source).Stream(CancellationToken.None).Result)
+                {
+                    var copy = new MemoryStream();
+                    shown.CopyTo(copy);
+                    Assert.Equal(chosen.ToArray(), copy.ToArray());
+                }
+            Phone.Tap(images[1]);
+
+            Eventually(() => Phone.Page is PlayerPage);
             Assert.Equal(chosen.ToArray(), new AppSettings().PlayerBackgroundImage);
             Assert.IsType<StreamImageSource>(On<Image>().Single().Source);
         }

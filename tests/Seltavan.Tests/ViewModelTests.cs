@@ -99,6 +99,8 @@ namespace Seltavan.Tests
         public void KarLyricsFormLinesThatLightUpAndTakeTheirSlots()
         {
             var lyrics = (ScreenLyricsModel)Resolve<IScreenLyricsModel>();
+            // A file loaded before leaves nothing behind.
+            lyrics.LoadMidiFile(Path.Combine(TestSupport.SongsFolder, "rowyourboat.mid"));
             lyrics.LoadMidiFile(Path.Combine(TestSupport.SongsFolder, "twinkle.kar"));
             Assert.Equal(new[] { "Twinkle, twinkle, little star, ", "How I wonder what you are", "Up above the world so high, ", "Like a diamond in the sky" },
                 lyrics.Select(l => l.NormalText));
@@ -162,6 +164,9 @@ namespace Seltavan.Tests
             model.StopCommand.Execute(null);
             Assert.EndsWith("stop ", player.Calls);
             Assert.False(timer.Tick());
+
+            model.Load("song.kar");
+            Assert.True(timer.Tick());
         }
 
         [Fact]

@@ -18,11 +18,8 @@ namespace Seltavan.Forms.ViewModel.ItemModel
 
             ImageBytes = ms.ToArray();
 
-            // Rewound so the image source reads from the start; the same MemoryStream is handed
-            // back on every call.
-            ms.Seek(0, SeekOrigin.Begin);
-
-            Image = ImageSource.FromStream(() => ms);
+            // Each load gets its own stream over the bytes, so a cell drawn again shows the image.
+            Image = ImageSource.FromStream(() => new MemoryStream(ImageBytes));
         }
     }
 }

@@ -54,6 +54,10 @@ namespace Seltavan.Forms.ViewModel.Model
 
         public void LoadFile(string filePath)
         {
+            Tempos.Clear();
+            Texts.Clear();
+            Lyrics.Clear();
+
             using (var stream = _fileManager.OpenFile(filePath))
             {
                 _midiFile = _midiFileFactory.CreateMidiFile(stream);

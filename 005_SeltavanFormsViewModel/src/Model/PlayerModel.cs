@@ -22,8 +22,7 @@ namespace Seltavan.Forms.ViewModel.Model
         private bool _isPlaying;
 
         /// <summary>
-        /// Starts true so the first Load keeps the timer running; once Stop clears it, nothing here
-        /// sets it back.
+        /// Set by Load so its timer keeps running; Stop clears it.
         /// </summary>
         private bool _isTimerEnabled = true;
 
@@ -166,6 +165,7 @@ namespace Seltavan.Forms.ViewModel.Model
             MaxPosition = _mediaPlayer.Duration / 1000d;
 
             // The timer keeps calling TimerTick while it returns true, so it runs until Stop.
+            _isTimerEnabled = true;
             _timer.StartTimer(TimeSpan.FromMilliseconds(100), TimerTick);
 
             _mediaPlayer.Play();

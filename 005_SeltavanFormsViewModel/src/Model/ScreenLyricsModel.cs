@@ -131,7 +131,8 @@ namespace Seltavan.Forms.ViewModel.Model
         {
             _midiFileModel.LoadFile(filePath);
 
-            // Lines are appended, never cleared, so loading a second file adds to the first.
+            // A second file replaces the lines of the first.
+            Clear();
             LoadLines();
         }
 
