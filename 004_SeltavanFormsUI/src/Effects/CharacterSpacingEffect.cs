@@ -30,6 +30,7 @@ namespace Seltavan.Forms.UI.Effects
             // it.
             if (System.Math.Abs((double)newValue - 0) > 0.01)
             {
+                view.Effects.Remove(view.Effects.FirstOrDefault(e => e is LabelCharacterSpacingEffect));
                 view.Effects.Add(new LabelCharacterSpacingEffect());
             }
             else

@@ -50,6 +50,7 @@ namespace Seltavan.Forms.UI.Effects
                 // the effect.
                 if ((Color)newValue != default(Color))
                 {
+                    view.Effects.Remove(view.Effects.FirstOrDefault(e => e is ButtonTextColorEffect));
                     view.Effects.Add(new ButtonTextColorEffect());
                 }
                 else
