@@ -20,9 +20,9 @@ namespace Seltavan.Droid
     {
         static readonly string TAG = "X:" + typeof(SplashActivity).Name;
 
-        public override void OnCreate(Bundle savedInstanceState, PersistableBundle persistentState)
+        protected override void OnCreate(Bundle savedInstanceState)
         {
-            base.OnCreate(savedInstanceState, persistentState);
+            base.OnCreate(savedInstanceState);
 
             Log.Debug(TAG, "SplashActivity.OnCreate");
         }

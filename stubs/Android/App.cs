@@ -49,10 +49,6 @@ namespace Android.App
         {
         }
 
-        public virtual void OnCreate(Bundle savedInstanceState, PersistableBundle persistentState)
-        {
-        }
-
         protected virtual void OnResume()
         {
         }
@@ -113,10 +109,6 @@ namespace Android.Content.PM
 namespace Android.OS
 {
     public class Bundle
-    {
-    }
-
-    public class PersistableBundle
     {
     }
 }
