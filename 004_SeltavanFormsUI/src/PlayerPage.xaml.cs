@@ -33,11 +33,11 @@ namespace Seltavan.Forms.UI
                 .ContinueWith(HideTitle); // we need to cancel this when page gets disappeared
         }
 
-        private void HideTitle(Task obj)
+        private void HideTitle(Task delay)
         {
             // A cancelled delay means the page disappeared before four seconds, so the title must
             // not fade.
-            if (obj.IsCanceled)
+            if (delay.IsCanceled)
             {
                 return;
             }

@@ -19,7 +19,7 @@ namespace Seltavan.Forms.ViewModel
     public class SearchPageViewModel : ViewModelBase
     {
         private readonly List<SongItemModel> _allSongs;
-        private readonly ISongManager _songManger;
+        private readonly ISongManager _songManager;
         private readonly ISongItemModelFactory _songItemModelFactory;
         private readonly IEventTracker _eventTracker;
 
@@ -29,10 +29,10 @@ namespace Seltavan.Forms.ViewModel
 
 
         public SearchPageViewModel(INavigationService navigationService, IViewModelCoreServices coreServices,
-            ISongManager songManger, ISongItemModelFactory songItemModelFactory, IEventTracker eventTracker) :
+            ISongManager songManager, ISongItemModelFactory songItemModelFactory, IEventTracker eventTracker) :
             base(navigationService, coreServices)
         {
-            _songManger = songManger;
+            _songManager = songManager;
             _songItemModelFactory = songItemModelFactory;
             _eventTracker = eventTracker;
             _allSongs = new List<SongItemModel>();
@@ -75,7 +75,7 @@ namespace Seltavan.Forms.ViewModel
             // The catalogue is built only on the first visit; after that the same item models keep
             // their FileDownloaded flags.
             if (_allSongs.Any()) return;
-            _songManger.GetSongs().ForEach(x => _allSongs.Add(_songItemModelFactory.CreateItem(x)));
+            _songManager.GetSongs().ForEach(x => _allSongs.Add(_songItemModelFactory.CreateItem(x)));
             // Shows the full list with no filter, even when ShowSavedOnly or SearchText were
             // already set.
             SongsCollection = _allSongs;
@@ -94,7 +94,7 @@ namespace Seltavan.Forms.ViewModel
             {
                 IsBusy = true;
                 _eventTracker.Log($"Download Song Started {song.Entity.Link}");
-                var filePath = await _songManger.DownloadSong(song.Entity);
+                var filePath = await _songManager.DownloadSong(song.Entity);
                 // The download signals failure by returning an empty path, besides the exceptions
                 // caught below.
                 if (filePath == string.Empty)

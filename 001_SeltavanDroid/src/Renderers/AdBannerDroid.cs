@@ -52,9 +52,9 @@ namespace Seltavan.Droid.Renderers
             // makes it visible again.
             e.NewElement.IsVisible = false;
 
-            var adRequestBuilder = new AdRequest.Builder().AddTestDevice("YOUR_TEST_DEVICE_ID")
+            var adRequest = new AdRequest.Builder().AddTestDevice("YOUR_TEST_DEVICE_ID")
                 .Build();
-            adView.LoadAd(adRequestBuilder);
+            adView.LoadAd(adRequest);
 
             SetNativeControl(adView);
         }

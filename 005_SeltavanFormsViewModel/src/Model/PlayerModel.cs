@@ -33,7 +33,7 @@ namespace Seltavan.Forms.ViewModel.Model
         {
             _mediaPlayer = mediaPlayer;
             _timer = timer;
-            _mediaPlayer.Completion += _mediaPlayer_Completion;
+            _mediaPlayer.Completion += MediaPlayer_Completion;
         }
 
         /// <summary>
@@ -189,7 +189,7 @@ namespace Seltavan.Forms.ViewModel.Model
             _mediaPlayer.Pause();
         }
 
-        private void _mediaPlayer_Completion(object sender, EventArgs e)
+        private void MediaPlayer_Completion(object sender, EventArgs e)
         {
             OnPlayCompleted?.Invoke(this, EventArgs.Empty);
         }
