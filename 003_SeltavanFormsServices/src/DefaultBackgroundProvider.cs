@@ -14,17 +14,12 @@ namespace Seltavan.Forms.Services
 
             // Resource names are the default namespace plus folder and file name; a wrong name
             // gives a null Image rather than an exception.
-            var i1 = assembly.GetManifestResourceStream("Seltavan.Forms.Services.Images.bg.jpg");
-            var i2 = assembly.GetManifestResourceStream("Seltavan.Forms.Services.Images.bg2.jpg");
-            var i3 = assembly.GetManifestResourceStream("Seltavan.Forms.Services.Images.bg3.jpg");
-            var i4 = assembly.GetManifestResourceStream("Seltavan.Forms.Services.Images.bg4.jpg");
-
             return new List<PlayerBackground>
             {
-                new PlayerBackground { Image = i1 },
-                new PlayerBackground { Image = i2 },
-                new PlayerBackground { Image = i3 },
-                new PlayerBackground { Image = i4 }
+                new PlayerBackground { Image = assembly.GetManifestResourceStream("Seltavan.Forms.Services.Images.bg.jpg") },
+                new PlayerBackground { Image = assembly.GetManifestResourceStream("Seltavan.Forms.Services.Images.bg2.jpg") },
+                new PlayerBackground { Image = assembly.GetManifestResourceStream("Seltavan.Forms.Services.Images.bg3.jpg") },
+                new PlayerBackground { Image = assembly.GetManifestResourceStream("Seltavan.Forms.Services.Images.bg4.jpg") }
             };
         }
     }

@@ -20,7 +20,7 @@ namespace Seltavan.Forms.UI
             base.OnAppearing();
             // MainDisplayInfo reports physical pixels, so the 720 threshold compares the shorter
             // screen side in pixels regardless of orientation.
-            if ((int)Math.Min(Xamarin.Essentials.DeviceDisplay.MainDisplayInfo.Height,
+            if (Math.Min(Xamarin.Essentials.DeviceDisplay.MainDisplayInfo.Height,
                     Xamarin.Essentials.DeviceDisplay.MainDisplayInfo.Width) < 720)
             {
                 topBanner.IsVisible = false;

@@ -16,9 +16,8 @@ namespace Seltavan.Forms.UI.Converters
             {
                 return string.Empty;
             }
-            if (value is TimeSpan)
+            if (value is TimeSpan time)
             {
-                var time = (TimeSpan)value;
                 // Shows the Minutes component and two-digit seconds, so 3 min 7 s reads "3:07";
                 // hours are not included.
                 return $"{time.Minutes}:{time.Seconds:00}";

@@ -28,7 +28,7 @@ namespace Seltavan.Forms.UI.Effects
 
             // Values within 0.01 of zero count as zero, so 0.005 removes the effect and 0.02 adds
             // it.
-            if (System.Math.Abs((double)newValue - 0) > 0.01)
+            if (System.Math.Abs((double)newValue) > 0.01)
             {
                 view.Effects.Remove(view.Effects.FirstOrDefault(e => e is LabelCharacterSpacingEffect));
                 view.Effects.Add(new LabelCharacterSpacingEffect());

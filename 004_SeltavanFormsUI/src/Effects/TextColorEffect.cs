@@ -43,9 +43,8 @@ namespace Seltavan.Forms.UI.Effects
         {
             // Only Buttons get the effect; on any other bindable object the value is stored but
             // has no visual result.
-            if (bindable is Button)
+            if (bindable is Button view)
             {
-                var view = (Button)bindable;
                 // default(Color) is the "not set" marker, so it is treated as a request to remove
                 // the effect.
                 if ((Color)newValue != default(Color))
